@@ -54,6 +54,9 @@ public class SDKManager : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        ac = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        ao = ac.GetStatic<AndroidJavaObject>("currentActivity");
+        StartCoroutine(SDKVerified());
     }
 
     /// <summary>
