@@ -577,9 +577,9 @@ public class LevelManage : MonoBehaviour
     public void onComplete()
     {
 
-        // This always writes the current level + 1, even when a higher level is already unlocked.
-        // After level 10 the value is 11.
-        PlayerPrefs.SetInt("UnlockLevels", uservalue + 1);
+        // The stored count only grows: it becomes the current level + 1 when that is higher, and
+        // stays at most 10, the number of levels.
+        PlayerPrefs.SetInt("UnlockLevels", System.Math.Min(System.Math.Max(PlayerPrefs.GetInt("UnlockLevels"), uservalue + 1), 10));
         // After level 5 the rating prompt replaces the completion dialogue. Later() then shows
         // that dialogue.
         if (uservalue == 5)
