@@ -108,9 +108,7 @@ public static class Program
             Console.WriteLine("No active " + parts[0]);
             return;
         }
-        object[] values = method.GetParameters().Length == 0 ? null
-            : new object[] { int.TryParse(argument, out int number) ? number : argument };
-        Engine.Call(component, method.Name, values?[0]);
+        Engine.Call(component, method.Name, int.TryParse(argument, out int number) ? number : argument);
     }
 
     static void Show(string name)
