@@ -70,7 +70,7 @@ public static class Scenes
         menu.HintPanel = Make("HintPanel", false);
         menu.panel = Make("panel");
         menu.BackgroundImage = Make("BackgroundImage", false);
-        menu.Contact = Make("Contact");
+        menu.Contact = Make("Contact", false);
         menu.back = Make("back");
         menu.back_1 = Make("back_1", false);
         menu.back_2 = Make("back_2", false);

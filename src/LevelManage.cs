@@ -547,6 +547,8 @@ public class LevelManage : MonoBehaviour
     public void Resume()
     {
         gameObject.GetComponent<AudioSource>().PlayOneShot(Buttonsound);
+        // A resume within 1.5s of Pause drops the freeze that is still pending.
+        CancelInvoke("PauseDelay");
         AmbulanceSoundon.gameObject.GetComponent<PoliceLights>().activeLight = true;
         Time.timeScale = 1f;
         Pause_Dialouge_Box.SetActive(false);

@@ -116,7 +116,7 @@ public class MainMenuScript : MonoBehaviour
     }
     public void ShowContact()
     {
-        back_1.SetActive(true);
+        Contact.SetActive(true);
     }
 
     public void AgreeButton()

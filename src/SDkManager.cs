@@ -12,7 +12,7 @@ public class SDKManager : MonoBehaviour
     {
         if (instance == null)
         {
-            instance = new SDKManager();
+            instance = new GameObject("SDKManager").AddComponent<SDKManager>();
         }
         return instance;
     }
@@ -108,8 +108,8 @@ public class SDKManager : MonoBehaviour
     {
         if(Application.platform == RuntimePlatform.Android)
         {
-            AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-            AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+            using AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+            using AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
             jo.Call("pay",productName,productDesc,amount,param);
         }
     }
@@ -177,14 +177,13 @@ public class SDKManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Unlike RequestAds, this has no platform check and does not dispose the Java class wrapper,
-    /// so calling it outside Android reaches the Java bridge anyway. It calls the parameterless
-    /// native methods.
+    /// Unlike RequestAds, this has no platform check, so calling it outside Android reaches the
+    /// Java bridge anyway. It calls the parameterless native methods.
     /// </summary>
     public void RequestAd(AdType Type)
     {
-        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+        using AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        using AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
         if (jo != null)
         {
             if (Type == AdType.ShowBanner)

@@ -112,6 +112,8 @@ public class Timer : MonoBehaviour
     public void StopTimer()
     {
 
+        // The pending one-second tick is dropped, so the countdown stays at 0:00.
+        StopAllCoroutines();
         Seconds  = 0;
         Minutes  = 0;
     }

@@ -11,7 +11,8 @@ using EngineHost;
 namespace UnityEngine
 {
     /// <summary>
-    /// Base of every engine object. A destroyed object compares equal to null, as in Unity.
+    /// Base of every engine object. A destroyed object, or a component made with new and on no
+    /// object, compares equal to null, as in Unity.
     /// </summary>
     public class Object
     {
@@ -20,7 +21,7 @@ namespace UnityEngine
 
         static bool Dead(Object o)
         {
-            return o is null || o.destroyed;
+            return o is null || o.destroyed || o is Component c && c.gameObject is null;
         }
 
         public static bool operator ==(Object a, Object b)
@@ -244,6 +245,16 @@ namespace UnityEngine
         public void Invoke(string methodName, float time)
         {
             Engine.Invoke(this, methodName, time);
+        }
+
+        public void CancelInvoke(string methodName)
+        {
+            Engine.CancelInvoke(this, methodName);
+        }
+
+        public void StopAllCoroutines()
+        {
+            Engine.StopAllCoroutines(this);
         }
 
         public Coroutine StartCoroutine(IEnumerator routine)

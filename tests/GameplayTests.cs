@@ -89,6 +89,11 @@ public class GameplayTests : SceneTest
         timer.Seconds = 10;
         Engine.RunSeconds(1.1f);
         Assert.Equal("1:09", timer.TimerText.text);
+        timer.StopTimer();
+        Engine.RunSeconds(2.1f);
+        Assert.Equal("0:00", timer.TimerText.text);
+        Assert.False(lm.RewardedTimerVideoDialogue.activeSelf);
+        timer.revive();
         timer.Minutes = 0;
         timer.Seconds = 1;
         Engine.RunSeconds(1.1f);
@@ -155,6 +160,11 @@ public class GameplayTests : SceneTest
     {
         LevelManage lm = Play(1);
         PoliceLights lights = lm.AmbulanceSoundon.GetComponent<PoliceLights>();
+        lm.Pause();
+        Engine.RunSeconds(0.5f);
+        lm.Resume();
+        Engine.RunSeconds(1.5f);
+        Assert.Equal(1, Time.timeScale);
         lm.Pause();
         Assert.Equal("showInterstitialAd()", Engine.SdkCalls.Last());
         Assert.True(lm.Pause_Dialouge_Box.activeSelf);

@@ -112,7 +112,7 @@ public class MenuTests : SceneTest
         menu.Close();
         Assert.False(menu.back_1.activeSelf);
         menu.ShowContact();
-        Assert.True(menu.back_1.activeSelf);
+        Assert.True(menu.Contact.activeSelf);
         menu.CloceContact();
         Assert.False(menu.Contact.activeSelf);
     }

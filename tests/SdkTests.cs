@@ -28,6 +28,10 @@ public class SdkTests
         Assert.True(first);
         Assert.False(NewSdk());
         Assert.Same(first, SDKManager.GetInstance());
+        Engine.Reset();
+        SDKManager made = SDKManager.GetInstance();
+        Assert.Equal("SDKManager", made.gameObject.name);
+        Assert.Same(made, SDKManager.GetInstance());
     }
 
     [Fact]
