@@ -14,7 +14,7 @@ public class S_Rewardedvideo : MonoBehaviour
     {
         if (instance == null)
         {
-            instance = new S_Rewardedvideo();
+            instance = new GameObject("S_Rewardedvideo").AddComponent<S_Rewardedvideo>();
         }
         return instance;
     }
