@@ -180,7 +180,7 @@ public static class Scenes
         Make("Light2", true, lm.AmbulanceSoundon);
         Ambulance ambulance = Make<Ambulance>("Ambulance");
         ambulance.HealthBar = Make<Image>("HealthBar");
-        Make<RRR>("SteeringWheel", true, ambulance.gameObject);
+        Make<SteeringWheel>("SteeringWheel", true, ambulance.gameObject);
         lm.Ambulance = ambulance.gameObject;
         lm.Rcccam = Make<RCC_Camera>("Rcccam", false).gameObject;
         lm.Rcccam.AddComponent<AudioSource>();

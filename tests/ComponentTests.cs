@@ -36,7 +36,7 @@ public class ComponentTests
     public void SteeringWheelTurnsAboutZAgainstTheHorizontalInput()
     {
         GameObject wheel = new GameObject("Steering");
-        wheel.AddComponent<RRR>();
+        wheel.AddComponent<SteeringWheel>();
         Engine.SetAxis("Horizontal", 1);
         Engine.RunSeconds(1);
         Assert.Equal(355f, wheel.transform.rotation.eulerAngles.z, 2);

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class RRR : MonoBehaviour
+public class SteeringWheel : MonoBehaviour
 {
     // Start is called before the first frame update
     void Start()
