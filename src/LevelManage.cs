@@ -605,7 +605,7 @@ public class LevelManage : MonoBehaviour
         Time.timeScale = 0f;
     }
     GameObject Car;
-    GameObject Levelss;
+    GameObject ActiveLevel;
     /// <summary>
     /// The check string must be exactly "Health" or "Time". Any other value still stops the timer
     /// and freezes time, but shows no dialogue. The code needs an object tagged "LevelL" with a
@@ -615,7 +615,7 @@ public class LevelManage : MonoBehaviour
     public void RewardedVideoDialogueShow(string check)
     {
         Car = GameObject.FindGameObjectWithTag("traffic");
-        Levelss = GameObject.FindGameObjectWithTag("LevelL");
+        ActiveLevel = GameObject.FindGameObjectWithTag("LevelL");
         if (check == "Health")
         {
             RewardedHealthVideoDialogue.SetActive(true);
@@ -624,7 +624,7 @@ public class LevelManage : MonoBehaviour
         {
             RewardedTimerVideoDialogue.SetActive(true);
         }
-        Levelss.gameObject.GetComponent<Timer>().enabled = false;
+        ActiveLevel.gameObject.GetComponent<Timer>().enabled = false;
         Time.timeScale = 0f;
     }
     public void AfterTimerWatchVideo()
@@ -634,10 +634,10 @@ public class LevelManage : MonoBehaviour
         tc = FindObjectOfType<Timer>();
         Time.timeScale = 1f;
         Car = GameObject.FindGameObjectWithTag("traffic");
-        Levelss = GameObject.FindGameObjectWithTag("LevelL");
+        ActiveLevel = GameObject.FindGameObjectWithTag("LevelL");
         TimerReviveHealthBar.fillAmount = 1f;
         RewardedTimerVideoDialogue.SetActive(false);
-        Levelss.gameObject.GetComponent<Timer>().enabled = true;
+        ActiveLevel.gameObject.GetComponent<Timer>().enabled = true;
         tc.revive();
         // Each level's revive sets a new countdown that grows with the level. For example, level 5
         // gets 2:30 and level 10 gets 5:00. A level outside 1 to 10 gets only revive(), with no
@@ -649,61 +649,61 @@ public class LevelManage : MonoBehaviour
                 Time.timeScale = 1f;
                 tc.Minutes = 1;
                 tc.Seconds = 30;
-                Levelss.gameObject.GetComponent<Timer>().enabled = true;
+                ActiveLevel.gameObject.GetComponent<Timer>().enabled = true;
                 break;
             case 2:
                 tc.Minutes = 1;
                 tc.Seconds = 30;
                 Time.timeScale = 1f;
-                Levelss.gameObject.GetComponent<Timer>().enabled = true;
+                ActiveLevel.gameObject.GetComponent<Timer>().enabled = true;
                 break;
             case 3:
                 tc.Minutes = 2;
                 tc.Seconds = 0;
                 Time.timeScale = 1f;
-                Levelss.gameObject.GetComponent<Timer>().enabled = true;
+                ActiveLevel.gameObject.GetComponent<Timer>().enabled = true;
                 break;
             case 4:
                 tc.Minutes = 2;
                 tc.Seconds = 0;
                 Time.timeScale = 1;
-                Levelss.gameObject.GetComponent<Timer>().enabled = true;
+                ActiveLevel.gameObject.GetComponent<Timer>().enabled = true;
                 break;
             case 5:
                 tc.Minutes = 2;
                 tc.Seconds = 30;
                 Time.timeScale = 1;
-                Levelss.gameObject.GetComponent<Timer>().enabled = true;
+                ActiveLevel.gameObject.GetComponent<Timer>().enabled = true;
                 break;
             case 6:
                 tc.Minutes = 3;
                 tc.Seconds = 0;
                 Time.timeScale = 1;
-                Levelss.gameObject.GetComponent<Timer>().enabled = true;
+                ActiveLevel.gameObject.GetComponent<Timer>().enabled = true;
                 break;
             case 7:
                 tc.Minutes = 3;
                 tc.Seconds = 30;
                 Time.timeScale = 1;
-                Levelss.gameObject.GetComponent<Timer>().enabled = true;
+                ActiveLevel.gameObject.GetComponent<Timer>().enabled = true;
                 break;
             case 8:
                 tc.Minutes = 4;
                 tc.Seconds = 0;
                 Time.timeScale = 1;
-                Levelss.gameObject.GetComponent<Timer>().enabled = true;
+                ActiveLevel.gameObject.GetComponent<Timer>().enabled = true;
                 break;
             case 9:
                 tc.Minutes = 4;
                 tc.Seconds = 30;
                 Time.timeScale = 1;
-                Levelss.gameObject.GetComponent<Timer>().enabled = true;
+                ActiveLevel.gameObject.GetComponent<Timer>().enabled = true;
                 break;
             case 10:
                 tc.Minutes = 5;
                 tc.Seconds = 0;
                 Time.timeScale = 1;
-                Levelss.gameObject.GetComponent<Timer>().enabled = true;
+                ActiveLevel.gameObject.GetComponent<Timer>().enabled = true;
                 break;
         }
     }
@@ -716,9 +716,9 @@ public class LevelManage : MonoBehaviour
         Time.timeScale = 1f;
         HealthReviveBar.fillAmount = 1f;
         Car = GameObject.FindGameObjectWithTag("traffic");
-        Levelss = GameObject.FindGameObjectWithTag("LevelL");
+        ActiveLevel = GameObject.FindGameObjectWithTag("LevelL");
         RewardedHealthVideoDialogue.SetActive(false);
-        Levelss.gameObject.GetComponent<Timer>().enabled = true;
+        ActiveLevel.gameObject.GetComponent<Timer>().enabled = true;
         vc.HealthBar.fillAmount = 1f;
         Time.timeScale = 1f;
     }
