@@ -104,8 +104,8 @@ public class LevelManage : MonoBehaviour
         Canvas.SetActive(true);
         ObjectiveHide_Btn.SetActive(true);
 
-        messageText.text = ("一辆红色轿车被一辆轿车撞了。去救人们吧。").ToString();
-        message2Text.text = ("一辆红色轿车被一辆轿车撞了。去救人们吧。").ToString();
+        messageText.text = "一辆红色轿车被一辆轿车撞了。去救人们吧。";
+        message2Text.text = "一辆红色轿车被一辆轿车撞了。去救人们吧。";
         Ambulance.transform.position = Level_Start_Point[0].transform.position;
         Ambulance.transform.rotation = Level_Start_Point[0].transform.rotation;
         // RCC_Camera follows playerCar, so it is reassigned after the ambulance is moved.
@@ -134,8 +134,8 @@ public class LevelManage : MonoBehaviour
         Rcccam.SetActive(true);
         Canvas.SetActive(true);
 
-        messageText.text = ("一辆红色汽车在第五大街被掀翻了。据报道有人员受伤。").ToString();
-        message2Text.text = ("一辆红色汽车在第五大街被掀翻了。据报道有人员受伤。").ToString();
+        messageText.text = "一辆红色汽车在第五大街被掀翻了。据报道有人员受伤。";
+        message2Text.text = "一辆红色汽车在第五大街被掀翻了。据报道有人员受伤。";
         Ambulance.transform.position = Level_Start_Point[1].transform.position;
         Ambulance.transform.rotation = Level_Start_Point[1].transform.rotation;
         Rcccam.GetComponent<RCC_Camera>().playerCar = Ambulance.transform;
@@ -167,8 +167,8 @@ public class LevelManage : MonoBehaviour
         Rcccam.SetActive(true);
         Canvas.SetActive(true);
         ObjectiveHide_Btn.SetActive(true);
-        messageText.text = ("一辆警车被这棵树撞了。去救那个警官吧。").ToString();
-        message2Text.text = ("一辆警车被这棵树撞了。去救那个警官吧。").ToString();
+        messageText.text = "一辆警车被这棵树撞了。去救那个警官吧。";
+        message2Text.text = "一辆警车被这棵树撞了。去救那个警官吧。";
         Ambulance.transform.position = Level_Start_Point[2].transform.position;
         Ambulance.transform.rotation = Level_Start_Point[2].transform.rotation;
         Rcccam.GetComponent<RCC_Camera>().playerCar = Ambulance.transform;
@@ -197,8 +197,8 @@ public class LevelManage : MonoBehaviour
         Rcccam.SetActive(true);
         Canvas.SetActive(true);
         ObjectiveHide_Btn.SetActive(true);
-        messageText.text = ("一辆黄色出租车在市区被一辆轿车撞了。据报道有人员受伤。").ToString();
-        message2Text.text = ("一辆黄色出租车在市区被一辆轿车撞了。据报道有人员受伤。").ToString();
+        messageText.text = "一辆黄色出租车在市区被一辆轿车撞了。据报道有人员受伤。";
+        message2Text.text = "一辆黄色出租车在市区被一辆轿车撞了。据报道有人员受伤。";
         Ambulance.transform.position = Level_Start_Point[3].transform.position;
         Ambulance.transform.rotation = Level_Start_Point[3].transform.rotation;
         Rcccam.GetComponent<RCC_Camera>().playerCar = Ambulance.transform;
@@ -220,8 +220,8 @@ public class LevelManage : MonoBehaviour
         Rcccam.SetActive(true);
         Canvas.SetActive(true);
         ObjectiveHide_Btn.SetActive(true);
-        messageText.text = ("客车在越野车上翻转。去救乘客吧。").ToString();
-        message2Text.text = ("客车在越野车上翻转。去救乘客吧。").ToString();
+        messageText.text = "客车在越野车上翻转。去救乘客吧。";
+        message2Text.text = "客车在越野车上翻转。去救乘客吧。";
         Ambulance.transform.position = Level_Start_Point[4].transform.position;
         Ambulance.transform.rotation = Level_Start_Point[4].transform.rotation;
         Rcccam.GetComponent<RCC_Camera>().playerCar = Ambulance.transform;
@@ -248,8 +248,8 @@ public class LevelManage : MonoBehaviour
         Rcccam.SetActive(true);
         Canvas.SetActive(true);
         ObjectiveHide_Btn.SetActive(true);
-        messageText.text = ("多辆车在越野车上翻车。去拯救这些人吧。").ToString();
-        message2Text.text = ("多辆车在越野车上翻车。去拯救这些人吧。").ToString();
+        messageText.text = "多辆车在越野车上翻车。去拯救这些人吧。";
+        message2Text.text = "多辆车在越野车上翻车。去拯救这些人吧。";
         Steacher.SetActive(true);
         Ambulance.transform.position = Level_Start_Point[5].transform.position;
         Ambulance.transform.rotation = Level_Start_Point[5].transform.rotation;
@@ -292,8 +292,8 @@ public class LevelManage : MonoBehaviour
         Rcccam.SetActive(true);
         Canvas.SetActive(true);
         ObjectiveHide_Btn.SetActive(true);
-        messageText.text = ("一架飞机在山顶上坠毁。去救乘客吧。").ToString();
-        message2Text.text = ("一架飞机在山顶上坠毁。去救乘客吧。").ToString();
+        messageText.text = "一架飞机在山顶上坠毁。去救乘客吧。";
+        message2Text.text = "一架飞机在山顶上坠毁。去救乘客吧。";
         Ambulance.transform.position = Level_Start_Point[6].transform.position;
         Ambulance.transform.rotation = Level_Start_Point[6].transform.rotation;
         Rcccam.GetComponent<RCC_Camera>().playerCar = Ambulance.transform;
@@ -312,8 +312,8 @@ public class LevelManage : MonoBehaviour
         Rcccam.SetActive(true);
         Canvas.SetActive(true);
         ObjectiveHide_Btn.SetActive(true);
-        messageText.text = ("一辆警车在山区失去了控制。去救军官们吧。").ToString();
-        message2Text.text = ("一辆警车在山区失去了控制。去救军官们吧。").ToString();
+        messageText.text = "一辆警车在山区失去了控制。去救军官们吧。";
+        message2Text.text = "一辆警车在山区失去了控制。去救军官们吧。";
         Steacher.SetActive(true);
         Ambulance.transform.position = Level_Start_Point[7].transform.position;
         Ambulance.transform.rotation = Level_Start_Point[7].transform.rotation;
@@ -332,8 +332,8 @@ public class LevelManage : MonoBehaviour
         Rcccam.SetActive(true);
         Canvas.SetActive(true);
         ObjectiveHide_Btn.SetActive(true);
-        messageText.text = ("两辆车在山顶的地下通道里相撞。去拯救这些人吧。").ToString();
-        message2Text.text = ("两辆车在山顶的地下通道里相撞。去拯救这些人吧。").ToString();
+        messageText.text = "两辆车在山顶的地下通道里相撞。去拯救这些人吧。";
+        message2Text.text = "两辆车在山顶的地下通道里相撞。去拯救这些人吧。";
         Ambulance.transform.position = Level_Start_Point[8].transform.position;
         Ambulance.transform.rotation = Level_Start_Point[8].transform.rotation;
         Rcccam.GetComponent<RCC_Camera>().playerCar = Ambulance.transform;
@@ -357,8 +357,8 @@ public class LevelManage : MonoBehaviour
         Rcccam.SetActive(true);
         Canvas.SetActive(true);
         ObjectiveHide_Btn.SetActive(true);
-        messageText.text = ("一辆汽车在高速公路上相撞。据报道有多人受伤。").ToString();
-        message2Text.text = ("一辆汽车在高速公路上相撞。据报道有多人受伤。").ToString();
+        messageText.text = "一辆汽车在高速公路上相撞。据报道有多人受伤。";
+        message2Text.text = "一辆汽车在高速公路上相撞。据报道有多人受伤。";
         Steacher.SetActive(true);
         Ambulance.transform.position = Level_Start_Point[9].transform.position;
         Ambulance.transform.rotation = Level_Start_Point[9].transform.rotation;
