@@ -354,15 +354,15 @@ public class SDKManager : MonoBehaviour
         // Codes are compared by the enum member's name, because ToString on an enum returns the
         // name, not its number. The native side must send exactly that name, such as
         // "CODE_LOGIN_SUCCESS", and any other text matches no branch.
-        if (logincallbackInfo.code == callBcakState.CODE_LOGIN_SUCCESS.ToString())
+        if (logincallbackInfo.code == callBackState.CODE_LOGIN_SUCCESS.ToString())
         {
             //登录成功
         }
-        else if (logincallbackInfo.code == callBcakState.CODE_LOGIN_FAILED.ToString())
+        else if (logincallbackInfo.code == callBackState.CODE_LOGIN_FAILED.ToString())
         {
             //登录失败
         }
-        else if (logincallbackInfo.code == callBcakState.CODE_LOGIN_CANCEL.ToString())
+        else if (logincallbackInfo.code == callBackState.CODE_LOGIN_CANCEL.ToString())
         {
             //登录取消
         }
@@ -378,11 +378,11 @@ public class SDKManager : MonoBehaviour
         loginVerifiedSendInfoCallBackInfo logincallbackInfo = JsonUtility.FromJson<loginVerifiedSendInfoCallBackInfo>(str);
         Debug.Log("WD :" + logincallbackInfo.code);
         Debug.Log("WD :" + logincallbackInfo.msg);
-        if (logincallbackInfo.code == callBcakState.CODE_SEND_INFO_SUCCESS.ToString())
+        if (logincallbackInfo.code == callBackState.CODE_SEND_INFO_SUCCESS.ToString())
         {
             //传参成功
         }
-        else if (logincallbackInfo.code == callBcakState.CODE_SEND_INFO_FAILED.ToString())
+        else if (logincallbackInfo.code == callBackState.CODE_SEND_INFO_FAILED.ToString())
         {
             //传参失败
         }
@@ -401,23 +401,23 @@ public class SDKManager : MonoBehaviour
         // The native side reports the age band or the failure outcome through these codes. The
         // branches are empty, so nothing happens in the game yet, whether the verification
         // succeeded or failed.
-        if (logincallbackInfo.code == callBcakState.CODE_VERIFIED_SUCCESS_18_TO_MAX.ToString())
+        if (logincallbackInfo.code == callBackState.CODE_VERIFIED_SUCCESS_18_TO_MAX.ToString())
         {
             //验证成功（18周岁以上）
         }
-        else if (logincallbackInfo.code == callBcakState.CODE_VERIFIED_SUCCESS_16_TO_18.ToString())
+        else if (logincallbackInfo.code == callBackState.CODE_VERIFIED_SUCCESS_16_TO_18.ToString())
         {
             //验证成功（16-18周岁）
         }
-        else if (logincallbackInfo.code == callBcakState.CODE_VERIFIED_SUCCESS_0_TO_16.ToString())
+        else if (logincallbackInfo.code == callBackState.CODE_VERIFIED_SUCCESS_0_TO_16.ToString())
         {
             //验证成功（0-16周岁）
         }
-        else if (logincallbackInfo.code == callBcakState.CODE_VERIFIED_FAILED_RESUME_GAME.ToString())
+        else if (logincallbackInfo.code == callBackState.CODE_VERIFIED_FAILED_RESUME_GAME.ToString())
         {
             //验证失败，游戏继续
         }
-        else if (logincallbackInfo.code == callBcakState.CODE_VERIFIED_FAILED_STOP_GAME.ToString())
+        else if (logincallbackInfo.code == callBackState.CODE_VERIFIED_FAILED_STOP_GAME.ToString())
         {
             //验证失败，游戏停止
         }

@@ -2,7 +2,7 @@
     /// Result codes for SDK callbacks. The hundreds digit marks the step (1 init, 3 login, 4
     /// verification, 5 send info). Endings 01 to 03 mean success.
     /// </summary>
-    public class callBcakState
+    public class callBackState
 {
     public static int CODE_INIT_SDK_ACTIVITY_SUCCESS = 101;
     public static int CODE_INIT_SDK_ACTIVITY_FAILED = 110;
