@@ -351,9 +351,8 @@ public class SDKManager : MonoBehaviour
         loginVerifiedSendInfoCallBackInfo logincallbackInfo = JsonUtility.FromJson<loginVerifiedSendInfoCallBackInfo>(str);
         Debug.Log("WD :" + logincallbackInfo.code);
         Debug.Log("WD :" + logincallbackInfo.msg);
-        // Codes are compared by the enum member's name, because ToString on an enum returns the
-        // name, not its number. The native side must send exactly that name, such as
-        // "CODE_LOGIN_SUCCESS", and any other text matches no branch.
+        // The codes are ints, so they are compared as decimal text. The native side must send the
+        // number, such as "301", and any other text matches no branch.
         if (logincallbackInfo.code == callBackState.CODE_LOGIN_SUCCESS.ToString())
         {
             //登录成功
