@@ -374,14 +374,14 @@ public class SDKManager : MonoBehaviour
     {
         Debug.Log("WD_LOG_onSendInfo : " + (string)obj);
         string str = obj.ToString();
-        loginVerifiedSendInfoCallBackInfo logincallbackInfo = JsonUtility.FromJson<loginVerifiedSendInfoCallBackInfo>(str);
-        Debug.Log("WD :" + logincallbackInfo.code);
-        Debug.Log("WD :" + logincallbackInfo.msg);
-        if (logincallbackInfo.code == callBackState.CODE_SEND_INFO_SUCCESS.ToString())
+        loginVerifiedSendInfoCallBackInfo sendInfoCallbackInfo = JsonUtility.FromJson<loginVerifiedSendInfoCallBackInfo>(str);
+        Debug.Log("WD :" + sendInfoCallbackInfo.code);
+        Debug.Log("WD :" + sendInfoCallbackInfo.msg);
+        if (sendInfoCallbackInfo.code == callBackState.CODE_SEND_INFO_SUCCESS.ToString())
         {
             //传参成功
         }
-        else if (logincallbackInfo.code == callBackState.CODE_SEND_INFO_FAILED.ToString())
+        else if (sendInfoCallbackInfo.code == callBackState.CODE_SEND_INFO_FAILED.ToString())
         {
             //传参失败
         }
@@ -394,29 +394,29 @@ public class SDKManager : MonoBehaviour
     {
         Debug.Log("WD_LOG_onVerified : " + (string)obj);
         string str = obj.ToString();
-        loginVerifiedSendInfoCallBackInfo logincallbackInfo = JsonUtility.FromJson<loginVerifiedSendInfoCallBackInfo>(str);
-        Debug.Log("WD :" + logincallbackInfo.code);
-        Debug.Log("WD :" + logincallbackInfo.msg);
+        loginVerifiedSendInfoCallBackInfo verifiedCallbackInfo = JsonUtility.FromJson<loginVerifiedSendInfoCallBackInfo>(str);
+        Debug.Log("WD :" + verifiedCallbackInfo.code);
+        Debug.Log("WD :" + verifiedCallbackInfo.msg);
         // The native side reports the age band or the failure outcome through these codes. The
         // branches are empty, so nothing happens in the game yet, whether the verification
         // succeeded or failed.
-        if (logincallbackInfo.code == callBackState.CODE_VERIFIED_SUCCESS_18_TO_MAX.ToString())
+        if (verifiedCallbackInfo.code == callBackState.CODE_VERIFIED_SUCCESS_18_TO_MAX.ToString())
         {
             //验证成功（18周岁以上）
         }
-        else if (logincallbackInfo.code == callBackState.CODE_VERIFIED_SUCCESS_16_TO_18.ToString())
+        else if (verifiedCallbackInfo.code == callBackState.CODE_VERIFIED_SUCCESS_16_TO_18.ToString())
         {
             //验证成功（16-18周岁）
         }
-        else if (logincallbackInfo.code == callBackState.CODE_VERIFIED_SUCCESS_0_TO_16.ToString())
+        else if (verifiedCallbackInfo.code == callBackState.CODE_VERIFIED_SUCCESS_0_TO_16.ToString())
         {
             //验证成功（0-16周岁）
         }
-        else if (logincallbackInfo.code == callBackState.CODE_VERIFIED_FAILED_RESUME_GAME.ToString())
+        else if (verifiedCallbackInfo.code == callBackState.CODE_VERIFIED_FAILED_RESUME_GAME.ToString())
         {
             //验证失败，游戏继续
         }
-        else if (logincallbackInfo.code == callBackState.CODE_VERIFIED_FAILED_STOP_GAME.ToString())
+        else if (verifiedCallbackInfo.code == callBackState.CODE_VERIFIED_FAILED_STOP_GAME.ToString())
         {
             //验证失败，游戏停止
         }
