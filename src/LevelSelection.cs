@@ -19,7 +19,7 @@ public class LevelSelection : MonoBehaviour
 	public static  int level_no;
 	public AudioClip butsound;
 	public GameObject[] HandAnim;
-	Sprite NormelImg;
+	Sprite NormalImg;
 	public GameObject NoVideoDialouges;
     public static bool obj2= false;
 
